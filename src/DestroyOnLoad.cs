@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Removes its own GameObject on the first frame it runs.
+/// </summary>
+public class DestroyOnLoad : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		Destroy(gameObject);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

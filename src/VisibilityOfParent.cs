@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class VisibilityOfParent : MonoBehaviour {
+	
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
