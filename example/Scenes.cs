@@ -1,0 +1,244 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds in code the scenes that the engine's editor would hold: the main menu, the level, and the
+/// level with one job's objects added. Missing art is a blank placeholder.
+/// </summary>
+public static class Scenes {
+	
+	public static void Load(string level) {
+		if (level == "MainMenu")
+			Menu();
+		else
+			Level();
+	}
+	
+	//---HELPERS---//
+	public static GameObject Obj(string name, Transform parent, Vector3 local) {
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		go.transform.localPosition = local;
+		return go;
+	}
+	
+	/// <summary>A cube with a BoxCollider and a Renderer, placed in the world.</summary>
+	public static GameObject Box(string name, Vector3 position, Vector3 scale, string tag = "Untagged", bool trigger = false) {
+		GameObject go = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		go.name = name;
+		go.tag = tag;
+		go.transform.position = position;
+		go.transform.localScale = scale;
+		go.collider.isTrigger = trigger;
+		return go;
+	}
+	
+	public static Renderer Shown(GameObject go, Material mat) {
+		Renderer r = go.AddComponent<Renderer>();
+		r.sharedMaterial = mat;
+		return r;
+	}
+	
+	public static GUITexture Gui(string name, Transform parent, bool on = true) {
+		GUITexture g = Obj(name, parent, Vector3.zero).AddComponent<GUITexture>();
+		g.enabled = on;
+		return g;
+	}
+	
+	public static AudioClip Clip(string name, float length = 0.3f) {
+		AudioClip c = new AudioClip();
+		c.name = name;
+		c.length = length;
+		return c;
+	}
+	
+	static Texture[] Frames(string name) {
+		Texture a = new Texture(), b = new Texture();
+		a.name = name + "_0";
+		b.name = name + "_1";
+		return new Texture[]{a, b};
+	}
+	
+	static TextMesh Text(string name, Transform parent, Vector3 local) {
+		GameObject go = Obj(name, parent, local);
+		go.AddComponent<Renderer>();
+		TextMesh t = go.AddComponent<TextMesh>();
+		t.text = name;
+		return t;
+	}
+	
+	static GameObject Camera(string name, Vector3 position, Quaternion rotation, Transform parent = null) {
+		GameObject go = Obj(name, parent, Vector3.zero);
+		go.tag = "MainCamera";
+		go.transform.position = position;
+		go.transform.rotation = rotation;
+		go.AddComponent<Camera>();
+		return go;
+	}
+	
+	//---MAIN MENU---//
+	/// <summary>
+	/// The camera looks along +x at the rig. The level-select button sits at the centre of the screen;
+	/// the back and level buttons come to the centre, above and below, once the rig has slid to z 2.
+	/// </summary>
+	public static MainMenu Menu() {
+		Camera("Main Camera", new Vector3(-5, 0, 0), Quaternion.Euler(0, 90, 0));
+		GameObject rig = new GameObject("MainMenu");
+		rig.AddComponent<AudioSource>().clip = Clip("click");
+		MainMenu menu = rig.AddComponent<MainMenu>();
+		Gui("Overlay", rig.transform).color = Color.black;
+		menu.mainMenuLocation = Vector3.zero;
+		menu.levelSelectLocation = new Vector3(0, 0, 2);
+		menu.touchedMat = new Material("touched");
+		menu.unTouchedMat = new Material("untouched");
+		menu.offMat = new Material("off");
+		menu.levelSelectButton = Button("LevelSelect", rig.transform, Vector3.zero, menu.offMat);
+		menu.levelToMainButton = Button("Back", rig.transform, new Vector3(0, 1, -2), menu.offMat);
+		menu.levelButton = new GameObject[]{Button("Level1", rig.transform, new Vector3(0, -1, -2), menu.offMat)};
+		menu.levelName = new string[]{"Level1"};
+		menu.levelSelectText = new TextMesh[]{Text("Level 1", rig.transform, new Vector3(0, -1.5f, -2))};
+		menu.mainToLevelTime = 1;
+		menu.levelToMainTime = 1;
+		menu.overlayFadeTime = 1;
+		menu.levelWaitTime = 1.5f;
+		return menu;
+	}
+	
+	/// <summary>A parent holding the pressable Button cube and the Hook that lights up.</summary>
+	static GameObject Button(string name, Transform rig, Vector3 local, Material off) {
+		Transform holder = Obj(name, rig, local).transform;
+		Shown(Obj("Hook", holder, new Vector3(-0.2f, 0, 0)), off);
+		GameObject button = Box("Button", Vector3.zero, new Vector3(0.2f, 0.6f, 1.5f));
+		button.transform.parent = holder;
+		button.transform.localPosition = Vector3.zero;
+		return button;
+	}
+	
+	//---LEVEL---//
+	/// <summary>
+	/// The player stands on a long Ground facing +z at a checkpoint, with the camera rig, the screen
+	/// overlay, the pause and respawn icons and the tutorial guide.
+	/// </summary>
+	public static GameObject Level() {
+		Box("Ground", new Vector3(0, -0.5f, 100), new Vector3(40, 1, 240), "Ground");
+		GameObject checkpoint = Box("Checkpoint", new Vector3(0, 0.9f, 0), new Vector3(2, 2, 1), "Checkpoint", true);
+		
+		GameObject player = Box("Player", new Vector3(0, 0.9f, 0), Vector3.one, "Player");
+		((BoxCollider)player.collider).size = new Vector3(0.6f, 1.8f, 0.6f);
+		player.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+		player.collider.material = new PhysicMaterial();
+		
+		TouchInput input = player.AddComponent<TouchInput>();
+		input.keyboardControls = true;
+		input.forceMultiplier = 120;
+		input.maxSpeed = 6;
+		input.jumpForce = 300;
+		input.vaultForce = new Vector3(0, 360, 240);
+		input.propelSpeed = 20;
+		input.hookSwingTime = 1;
+		input.turnTime = 0.5f;
+		
+		Transform arms = Obj("Arms", player.transform, new Vector3(0, 0.4f, 0.3f)).transform;
+		Climb climb = player.AddComponent<Climb>();
+		climb.wallRunForce = 3;
+		climb.wallDistance = 0.5f;
+		climb.climbLeapStrength = new Vector2(4, 6);
+		climb.defaultPhysicMat = player.collider.material;
+		climb.climbPhysicMat = new PhysicMaterial();
+		climb.leftArm = Arm("LeftArm", arms, player.transform, -0.3f);
+		climb.rightArm = Arm("RightArm", arms, player.transform, 0.3f);
+		
+		PlayerSounds sounds = player.AddComponent<PlayerSounds>();
+		sounds.footstep = new AudioClip[]{Clip("step1"), Clip("step2")};
+		sounds.footstepVolume = 1;
+		sounds.footstepPerTouch = true;
+		sounds.footstepFreq = 0.5f;
+		sounds.jump = Clip("jump");
+		sounds.land = Clip("land", 0.5f);
+		sounds.BG = Clip("background", 60);
+		sounds.bgVolume = 0.5f;
+		sounds.grab = Clip("grab");
+		sounds.climb = Clip("leap");
+		
+		TiltMove tilt = player.AddComponent<TiltMove>();
+		tilt.range = 2;
+		tilt.tiltLimit = 0.5f;
+		tilt.speed = 5;
+		tilt.baseline = 1;
+		player.AddComponent<Swing>();
+		player.AddComponent<Interact>();
+		
+		Transform head = Obj("Head", player.transform, new Vector3(0, 0.6f, 0)).transform;
+		Transform focus = Obj("Focus", head, new Vector3(0, 0, 1)).transform;
+		CamMove cam = Camera("Main Camera", head.position, head.rotation, head).AddComponent<CamMove>();
+		cam.focus = focus;
+		cam.jumpPoint = new Vector3[]{new Vector3(0, 0.3f, 1)};
+		cam.jumpCamPoint = new Vector3[]{new Vector3(0, 0.1f, 0)};
+		cam.jumpTime = new float[]{0.3f};
+		cam.landPoint = new Vector3[]{new Vector3(0, -0.3f, 1), new Vector3(0, 0, 1)};
+		cam.landCamPoint = new Vector3[]{new Vector3(0, -0.2f, 0), Vector3.zero};
+		cam.landTime = new float[]{0.15f, 0.3f};
+		cam.crouchPoint = new Vector3[]{new Vector3(0, -0.2f, 1)};
+		cam.crouchCamPoint = new Vector3[]{new Vector3(0, -0.4f, 0)};
+		cam.crouchTime = new float[]{0.2f};
+		cam.climbPoint = new Vector3[]{new Vector3(0, 1, 1), new Vector3(0, 3, 1)};
+		cam.climbCamPoint = new Vector3[]{new Vector3(0, 0, -0.5f), new Vector3(0, 0, -1)};
+		cam.climbTime = new float[]{0.3f, 0.5f};
+		cam.endClimbPoint = new Vector3[]{new Vector3(0, 0, 1)};
+		cam.endClimbCamPoint = new Vector3[]{Vector3.zero};
+		cam.endClimbTime = new float[]{0.5f};
+		cam.hookPoint = new Vector3[]{new Vector3(0, 0, 1)};
+		cam.hookCamPoint = new Vector3[]{Vector3.zero};
+		cam.hookTime = new float[]{0.3f};
+		cam.climbLookVariance = new Vector3(1, 1, 0);
+		cam.lookMin = new Vector2(-0.5f, -0.5f);
+		cam.lookMax = new Vector2(0.5f, 0.5f);
+		cam.focusLookMin = new Vector2(-1, -1);
+		cam.focusLookMax = new Vector2(1, 1);
+		cam.tolerance = 0.01f;
+		
+		GameObject gui = new GameObject("GUI");
+		gui.AddComponent<AudioSource>().clip = Clip("click");
+		GUITexture overlay = Gui("Overlay", gui.transform);
+		overlay.pixelInset = new Rect(0, 0, Screen.width, Screen.height);
+		PlayerRespawn respawn = player.AddComponent<PlayerRespawn>();
+		respawn.respawnPoint = checkpoint.transform;
+		respawn.screenOverlay = overlay;
+		
+		Guide guide = Gui("Guide", gui.transform, false).gameObject.AddComponent<Guide>();
+		guide.bg = Gui("GuideBG", gui.transform, false);
+		guide.bg.color = new Color(0, 0, 0, 0.5f);
+		guide.runClip = Frames("run");
+		guide.jumpClip = Frames("jump");
+		guide.grabClip = Frames("grab");
+		guide.leapClip = Frames("leap");
+		guide.tapClip = Frames("tap");
+		guide.doubleTapClip = Frames("doubleTap");
+		guide.tiltClip = Frames("tilt");
+		guide.fadeInTime = 0.5f;
+		guide.fadeOutTime = 0.5f;
+		guide.waitToMoveTime = 1;
+		guide.moveTime = 0.5f;
+		
+		Pause pause = Gui("PauseButton", gui.transform).gameObject.AddComponent<Pause>();
+		pause.guide = new GUITexture[]{guide.guiTexture, guide.bg};
+		pause.overlay = overlay;
+		pause.overlayPauseColor = new Color(0, 0, 0, 0.5f);
+		pause.mainBox = Gui("MainBox", pause.transform, false);
+		pause.sideBox = Gui("SideBox", pause.transform, false);
+		pause.sideBox.gameObject.AddComponent<MainMenuButton>().pauseBTN = pause;
+		Gui("RespawnButton", gui.transform).gameObject.AddComponent<RespawnButton>().pauseBTN = pause;
+		return player;
+	}
+	
+	/// <summary>An arm with its Cube, and its elbow beside it under Arms.</summary>
+	static Arm Arm(string name, Transform arms, Transform player, float side) {
+		GameObject go = Obj(name, arms, new Vector3(side, 0, 0));
+		Shown(Obj("Cube", go.transform, Vector3.zero), new Material("arm"));
+		Arm arm = go.AddComponent<Arm>();
+		arm.elbow = Obj(name + "Elbow", arms, new Vector3(side, -0.3f, -0.2f)).transform;
+		arm.player = player;
+		arm.grabTime = 0.25f;
+		arm.swingTime = 0.25f;
+		return arm;
+	}
+}
