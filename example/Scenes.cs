@@ -6,11 +6,23 @@ using UnityEngine;
 /// </summary>
 public static class Scenes {
 	
+	/// <summary>MainMenu, or the level; the named test levels add one job's objects ahead of the player.</summary>
 	public static void Load(string level) {
-		if (level == "MainMenu")
+		if (level == "MainMenu") {
 			Menu();
-		else
-			Level();
+			return;
+		}
+		Level();
+		if (level == "Climb" || level == "ClimbTop")
+			Wall(level == "ClimbTop");
+		else if (level == "Propel")
+			Propel();
+		else if (level == "Hook")
+			CeilingHook();
+		else if (level == "Pole")
+			Pole();
+		else if (level == "Vault")
+			Box("ShortWall", new Vector3(0, 0.5f, 4), new Vector3(4, 1, 0.5f), "ShortWall");
 	}
 	
 	//---HELPERS---//
@@ -30,6 +42,10 @@ public static class Scenes {
 		go.transform.localScale = scale;
 		go.collider.isTrigger = trigger;
 		return go;
+	}
+	
+	public static GameObject Zone(string name, Vector3 position, Vector3 size, string tag = "Untagged") {
+		return Box(name, position, size, tag, true);
 	}
 	
 	public static Renderer Shown(GameObject go, Material mat) {
@@ -240,5 +256,65 @@ public static class Scenes {
 		arm.grabTime = 0.25f;
 		arm.swingTime = 0.25f;
 		return arm;
+	}
+	
+	//---JOB OBJECTS---//
+	/// <summary>
+	/// A Wall at z 5.5 with a Ground top at 2.5 to 3, and a hook tagged Interactable at 2.5 high, lit from a
+	/// zone in front. A top hook tops out over the wall.
+	/// </summary>
+	public static WallHook Wall(bool top) {
+		Box("Wall", new Vector3(0, 1.25f, 6), new Vector3(6, 2.5f, 1), "Wall");
+		Box("WallTop", new Vector3(0, 2.75f, 6), new Vector3(6, 0.5f, 1), "Ground");
+		GameObject go = Zone("Hook", new Vector3(0.5f, 2.5f, 5.4f), new Vector3(0.3f, 0.3f, 0.2f), "Interactable");
+		WallHook hook = go.AddComponent<WallHook>();
+		hook.displayObject = Obj("Display", go.transform, Vector3.zero);
+		Shown(hook.displayObject, new Material("hookOff"));
+		hook.onMat = new Material("hookOn");
+		hook.usedMat = new Material("hookUsed");
+		hook.handhold = Obj("Handhold", go.transform, new Vector3(0, -0.5f, -1)).transform;
+		hook.top = top;
+		hook.endClimbPoints = new Transform[]{Obj("Up", null, new Vector3(0.5f, 4.5f, 5)).transform, Obj("Over", null, new Vector3(0.5f, 4.5f, 6.2f)).transform};
+		hook.endClimbTime = new float[]{0.5f, 0.5f};
+		Zone("HookZone", new Vector3(0.5f, 1.5f, 5), new Vector3(3, 3, 1.5f)).AddComponent<InteractableEnableZone>().target = hook;
+		return hook;
+	}
+	
+	/// <summary>A block at z 6 lit from z 2.5, sending the player to a waypoint at z 8, 2.5 high.</summary>
+	public static PropelBlock Propel() {
+		PropelBlock block = Obj("PropelBlock", null, new Vector3(0, 1, 6)).AddComponent<PropelBlock>();
+		block.displayObj = Obj("Display", block.transform, Vector3.zero);
+		Shown(block.displayObj, new Material("blockOff"));
+		block.onMat = new Material("blockOn");
+		block.usedMat = new Material("blockUsed");
+		block.waypoint = Obj("Waypoint", null, new Vector3(0, 2.5f, 8)).transform;
+		block.propelForce = new Vector3(0, 4, 6);
+		Zone("PropelZone", new Vector3(0, 1, 4), new Vector3(3, 3, 3)).AddComponent<InteractableEnableZone>().target = block;
+		return block;
+	}
+	
+	/// <summary>A hook 3 high at z 6, lit from z 2.5, swinging the player to a waypoint at z 9 with a turn to the right.</summary>
+	public static CeilingHook CeilingHook() {
+		CeilingHook hook = Obj("CeilingHook", null, new Vector3(0, 3, 6)).AddComponent<CeilingHook>();
+		hook.displayObj = new Transform[]{Shown(Obj("Display", hook.transform, Vector3.zero), new Material("ceilingOff")).transform};
+		hook.onMat = new Material("ceilingOn");
+		hook.usedMat = new Material("ceilingUsed");
+		hook.fulcrum = Obj("Fulcrum", hook.transform, Vector3.zero).transform;
+		hook.handhold = Obj("Handhold", hook.transform, new Vector3(0, -0.3f, 0)).transform;
+		hook.waypoint = Obj("Waypoint", null, new Vector3(0, 2, 9)).transform;
+		hook.turn = 1;
+		hook.jumpForce = new Vector3(0, 3, 5);
+		Zone("HookZone", new Vector3(0, 1, 4), new Vector3(3, 3, 3)).AddComponent<InteractableEnableZone>().target = hook;
+		return hook;
+	}
+	
+	/// <summary>A pole 3 high at z 6 in a trigger tagged Swing from z 3.</summary>
+	public static SwingPole Pole() {
+		GameObject pole = Box("Pole", new Vector3(0, 3, 6), new Vector3(4, 0.1f, 0.1f));
+		pole.renderer.sharedMaterial = new Material("poleOff");
+		SwingPole swing = Zone("SwingZone", new Vector3(0, 1.5f, 4.5f), new Vector3(3, 3, 3), "Swing").AddComponent<SwingPole>();
+		swing.displayObject = pole;
+		swing.onMat = new Material("poleOn");
+		return swing;
 	}
 }

@@ -64,6 +64,14 @@ namespace UnityEngine {
 			quit = false;
 		}
 
+		/// <summary>Takes the object and its children out of the scene, to serve as a prefab asset for Instantiate.</summary>
+		public static GameObject Prefab(GameObject go) {
+			objects.Remove(go);
+			foreach (Transform child in go.transform.children)
+				Prefab(child.gameObject);
+			return go;
+		}
+
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 
 		//---INPUT: applied in order at the next frame, one change a frame for each finger, button, key or the mouse---//

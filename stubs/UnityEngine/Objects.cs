@@ -119,9 +119,16 @@ namespace UnityEngine {
 			return null;
 		}
 
+		/// <summary>As the engine's serializer does, a script's public strings start empty and its public arrays with no items.</summary>
 		internal Component Add(Type type) {
 			Component c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
+			if (c is MonoBehaviour)
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+					if (f.GetValue(c) == null && f.FieldType == typeof(string))
+						f.SetValue(c, "");
+					else if (f.GetValue(c) == null && f.FieldType.IsArray)
+						f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 			components.Add(c);
 			return c;
 		}
