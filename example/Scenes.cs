@@ -155,7 +155,7 @@ public static class Scenes {
 		
 		Transform arms = Obj("Arms", player.transform, new Vector3(0, 0.4f, 0.3f)).transform;
 		Climb climb = player.AddComponent<Climb>();
-		climb.wallRunForce = 3;
+		climb.wallRunForce = 6;
 		climb.wallDistance = 0.5f;
 		climb.climbLeapStrength = new Vector2(4, 6);
 		climb.defaultPhysicMat = player.collider.material;
@@ -196,7 +196,7 @@ public static class Scenes {
 		cam.crouchPoint = new Vector3[]{new Vector3(0, -0.2f, 1)};
 		cam.crouchCamPoint = new Vector3[]{new Vector3(0, -0.4f, 0)};
 		cam.crouchTime = new float[]{0.2f};
-		cam.climbPoint = new Vector3[]{new Vector3(0, 1, 1), new Vector3(0, 3, 1)};
+		cam.climbPoint = new Vector3[]{new Vector3(0, 1, 1), new Vector3(0, 3, 4)};
 		cam.climbCamPoint = new Vector3[]{new Vector3(0, 0, -0.5f), new Vector3(0, 0, -1)};
 		cam.climbTime = new float[]{0.3f, 0.5f};
 		cam.endClimbPoint = new Vector3[]{new Vector3(0, 0, 1)};
@@ -260,13 +260,13 @@ public static class Scenes {
 	
 	//---JOB OBJECTS---//
 	/// <summary>
-	/// A Wall at z 5.5 with a Ground top at 2.5 to 3, and a hook tagged Interactable at 2.5 high, lit from a
-	/// zone in front. A top hook tops out over the wall.
+	/// A Wall at z 5.5 with a Ground top at 4.5 to 5, and a hook tagged Interactable at 4.2 high, lit from a
+	/// zone in front that holds the climbing camera too. A top hook tops out over the wall.
 	/// </summary>
 	public static WallHook Wall(bool top) {
-		Box("Wall", new Vector3(0, 1.25f, 6), new Vector3(6, 2.5f, 1), "Wall");
-		Box("WallTop", new Vector3(0, 2.75f, 6), new Vector3(6, 0.5f, 1), "Ground");
-		GameObject go = Zone("Hook", new Vector3(0.5f, 2.5f, 5.4f), new Vector3(0.3f, 0.3f, 0.2f), "Interactable");
+		Box("Wall", new Vector3(0, 2.25f, 6), new Vector3(6, 4.5f, 1), "Wall");
+		Box("WallTop", new Vector3(0, 4.75f, 6), new Vector3(6, 0.5f, 1), "Ground");
+		GameObject go = Zone("Hook", new Vector3(0.3f, 4.2f, 5.4f), new Vector3(0.3f, 0.3f, 0.2f), "Interactable");
 		WallHook hook = go.AddComponent<WallHook>();
 		hook.displayObject = Obj("Display", go.transform, Vector3.zero);
 		Shown(hook.displayObject, new Material("hookOff"));
@@ -274,9 +274,9 @@ public static class Scenes {
 		hook.usedMat = new Material("hookUsed");
 		hook.handhold = Obj("Handhold", go.transform, new Vector3(0, -0.5f, -1)).transform;
 		hook.top = top;
-		hook.endClimbPoints = new Transform[]{Obj("Up", null, new Vector3(0.5f, 4.5f, 5)).transform, Obj("Over", null, new Vector3(0.5f, 4.5f, 6.2f)).transform};
+		hook.endClimbPoints = new Transform[]{Obj("Up", null, new Vector3(0.3f, 6.5f, 5)).transform, Obj("Over", null, new Vector3(0.3f, 6.5f, 6.2f)).transform};
 		hook.endClimbTime = new float[]{0.5f, 0.5f};
-		Zone("HookZone", new Vector3(0.5f, 1.5f, 5), new Vector3(3, 3, 1.5f)).AddComponent<InteractableEnableZone>().target = hook;
+		Zone("HookZone", new Vector3(0.5f, 2.5f, 4.6f), new Vector3(3, 5, 2.3f)).AddComponent<InteractableEnableZone>().target = hook;
 		return hook;
 	}
 	

@@ -191,6 +191,6 @@ public class PlayerTests : Scene {
 		Input.keyboardControls = false;
 		Engine.Tilt(new Vector3(2, 0, 0));
 		Engine.Run(0.5f);
-		Near(new Vector3(0.5f, 2.5f, 1), Cam.climbPoint[1]);
+		Near(new Vector3(0.5f, 2.5f, 4), Cam.climbPoint[1]);
 	}
 }
