@@ -13,16 +13,19 @@ public static class Scenes {
 			return;
 		}
 		Level();
-		if (level == "Climb" || level == "ClimbTop")
-			Wall(level == "ClimbTop");
-		else if (level == "Propel")
-			Propel();
-		else if (level == "Hook")
-			CeilingHook();
-		else if (level == "Pole")
-			Pole();
-		else if (level == "Vault")
-			Box("ShortWall", new Vector3(0, 0.5f, 4), new Vector3(4, 1, 0.5f), "ShortWall");
+		switch (level) {
+			case "Climb": Wall(false); break;
+			case "ClimbTop": Wall(true); break;
+			case "Propel": Propel(); break;
+			case "Hook": CeilingHook(); break;
+			case "Pole": Pole(); break;
+			case "Vault": Box("ShortWall", new Vector3(0, 0.5f, 4), new Vector3(4, 1, 0.5f), "ShortWall"); break;
+			case "Respawn": Respawn(); break;
+			case "Teleport": Teleport(); break;
+			case "Tutorial": Tutorial(); break;
+			case "End": End(); break;
+			case "Ending": Ending(); break;
+		}
 	}
 	
 	//---HELPERS---//
@@ -316,5 +319,59 @@ public static class Scenes {
 		swing.displayObject = pole;
 		swing.onMat = new Material("poleOn");
 		return swing;
+	}
+	
+	/// <summary>A second checkpoint at z 4, turned to face +x, and a Respawn trigger at z 8.</summary>
+	public static void Respawn() {
+		Zone("Checkpoint2", new Vector3(0, 0.9f, 4), new Vector3(2, 2, 1), "Checkpoint").transform.rotation = Quaternion.Euler(0, 90, 0);
+		Zone("Pit", new Vector3(0, 0.9f, 8), new Vector3(4, 2, 1), "Respawn");
+	}
+	
+	/// <summary>A zone at z 4 that sends the player to z 30, the screen fading in from white.</summary>
+	public static TeleportZone Teleport() {
+		TeleportZone zone = Zone("Teleport", new Vector3(0, 0.9f, 4), new Vector3(4, 2, 1)).AddComponent<TeleportZone>();
+		zone.target = Obj("Target", null, new Vector3(5, 0.9f, 30)).transform;
+		zone.screenColor = new Color(1, 1, 1);
+		return zone;
+	}
+	
+	/// <summary>A hint zone at z 3 that starts the run clip, and one at z 8 with no clip that ends it.</summary>
+	public static void Tutorial() {
+		Guide guide = GameObject.Find("Guide").GetComponent<Guide>();
+		TutorialZone run = Zone("RunHint", new Vector3(0, 0.9f, 3), new Vector3(4, 2, 1)).AddComponent<TutorialZone>();
+		run.guide = guide;
+		run.clipName = "run";
+		Zone("EndHint", new Vector3(0, 0.9f, 8), new Vector3(4, 2, 1)).AddComponent<TutorialZone>().guide = guide;
+	}
+	
+	/// <summary>The level's end at z 4: look around, then after a second fade out and load MainMenu.</summary>
+	public static LoadNewLevel End() {
+		LoadNewLevel end = Zone("LevelEnd", new Vector3(0, 0.9f, 4), new Vector3(4, 2, 1)).AddComponent<LoadNewLevel>();
+		end.levelName = "MainMenu";
+		end.lookAround = true;
+		end.waitTime = 1;
+		end.overlay = GameObject.Find("Overlay").GetComponent<GUITexture>();
+		return end;
+	}
+	
+	/// <summary>The ending at z 4, rolling three credits under two titles, then back to MainMenu.</summary>
+	public static EndCredits Ending() {
+		FinalCutscene cut = Zone("Ending", new Vector3(0, 0.9f, 4), new Vector3(4, 2, 1)).AddComponent<FinalCutscene>();
+		cut.mat = new PhysicMaterial();
+		cut.gui = new GUITexture[]{GameObject.Find("PauseButton").GetComponent<GUITexture>(), GameObject.Find("RespawnButton").GetComponent<GUITexture>()};
+		EndCredits credits = new GameObject("Credits").AddComponent<EndCredits>();
+		cut.credits = credits;
+		credits.title = Text("Title", credits.transform, Vector3.up);
+		credits.credit = Text("Credit", credits.transform, Vector3.zero);
+		credits.titleText = new string[]{"Made by", "Thanks to"};
+		credits.creditText = new string[]{"First", "Second", "Third"};
+		credits.currentTitleState = new EndCredits.TitleState[]{EndCredits.TitleState.fadeBoth, EndCredits.TitleState.fadeIn, EndCredits.TitleState.fadeOut};
+		credits.fadeTime = 0.5f;
+		credits.hereTime = new float[]{1, 1, 1};
+		credits.goneTime = new float[]{0.5f, 0.5f, 0.5f};
+		credits.overlay = GameObject.Find("Overlay").GetComponent<GUITexture>();
+		credits.overlayFadeTime = 1;
+		credits.finalWaitTime = 2;
+		return credits;
 	}
 }
