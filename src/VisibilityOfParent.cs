@@ -7,6 +7,7 @@ public class VisibilityOfParent : MonoBehaviour {
 	}
 	
 	void Update () {
-	
+		// Shows and hides with the parent's renderer.
+		renderer.enabled = transform.parent.renderer.enabled;
 	}
 }
