@@ -81,7 +81,7 @@ public class Arm : MonoBehaviour {
 		}
 		else if (armState == ArmState.reachSwing) {
 			float t = (Time.time - swingClock) /  swingTime;
-			transform.localPosition = Vector3.Lerp(swingStart, swingHandhold, t);
+			transform.localPosition = Vector3.Lerp(swingStart, transform.parent.InverseTransformPoint(swingHandhold), t);
 			if (t >= 1) {
 				GrabSwing();
 			}
@@ -143,9 +143,7 @@ public class Arm : MonoBehaviour {
 		swingHandhold = targetPos + player.transform.InverseTransformDirection(swingOffset);
 		armState = ArmState.reachSwing;
 		swingClock = Time.time;
-		// swingStart is a world position but reachSwing lerps localPosition from it, so the two
-		// spaces only agree when the parent sits at the origin unrotated.
-		swingStart = transform.position;
+		swingStart = transform.localPosition;
 	}
 	
 	void GrabSwing() {

@@ -174,6 +174,7 @@ public class ClimbTests : Scene {
 		Assert.Equal(Arm.ArmState.reachSwing, Climber.rightArm.armState);
 		Assert.Equal("grab", Source("arms").clip.name);
 		Until(() => Input.state == TouchInput.MoveState.hookSwing, 0.3f);
+		Near(hook.handhold.position, Climber.rightArm.transform.position);
 		Assert.Equal(Player.transform.position.y + 1, hook.fulcrum.position.y, 2);
 		Assert.True(Player.collider.isTrigger);
 		Assert.Same(hook.usedMat, display.material);
