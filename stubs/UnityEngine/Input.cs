@@ -3,9 +3,9 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, Escape, Space, Return, A, D, S, W }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum KeyCode { None, Escape, Space, Return }
+	public enum ScreenOrientation { Unknown, Portrait }
 
 	public struct Touch {
 		public int fingerId;

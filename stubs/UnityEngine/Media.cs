@@ -14,7 +14,6 @@ namespace UnityEngine {
 	}
 
 	public class Sprite : Object {
-		public string name;
 	}
 
 	public class AudioClip : Object {

@@ -14,7 +14,6 @@ namespace UnityEngine {
 	}
 
 	public class PhysicMaterial : Object {
-		public string name;
 	}
 
 	public class Collider : Behaviour {
@@ -44,7 +43,7 @@ namespace UnityEngine {
 	}
 
 	public struct JointSpring {
-		public float spring, damper, targetPosition;
+		public float spring, damper;
 	}
 
 	public struct JointLimits {
