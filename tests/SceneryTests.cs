@@ -96,6 +96,13 @@ public class SceneryTests : Scene {
 		Assert.Equal(20, sun.transform.position.magnitude, 2);
 		Near(-sun.transform.position.normalized, sun.transform.forward);
 		Assert.Equal(Color.Lerp(Color.black, sun.skyBlue, Mathf.Sin(sun.u * Mathf.PI)), Camera.main.backgroundColor);
+		Player.transform.position = new Vector3(Player.transform.position.x, Player.transform.position.y, 5);
+		Engine.Run(0.1f);
+		Assert.True(sun.transform.position.y > 10);
+		sun.sunrise.position = new Vector3(0, 0, 20);
+		sun.sunset.position = new Vector3(0, 0, -20);
+		Engine.Run(0.1f);
+		Assert.True(sun.transform.position.y > 10);
 		
 		Fade fade = new GameObject("Fade").AddComponent<Fade>();
 		fade.screenOverlay = GameObject.Find("Overlay").GetComponent<GUITexture>();

@@ -52,7 +52,7 @@ namespace UnityEngine {
 				return Lerp(a, b, t);
 			Vector3 axis = Cross(from, to);
 			if (axis.magnitude < 1e-5f)
-				axis = Cross(from, Math.Abs(from.x) < 0.9f ? right : up);
+				axis = Cross(Math.Abs(from.x) < 0.9f ? right : up, from);
 			return Quaternion.AngleAxis(angle * t, axis) * from * length;
 		}
 		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 velocity, float smoothTime) {
