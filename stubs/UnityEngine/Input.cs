@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum KeyCode { None, Escape, Space, Return }
 	public enum ScreenOrientation { Unknown, Portrait }
 

@@ -81,6 +81,10 @@ namespace UnityEngine {
 			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 		}
 		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
+		/// <summary>The angle in degrees of the turn from a to b.</summary>
+		public static float Angle(Quaternion a, Quaternion b) {
+			return (float)Math.Acos(Mathf.Clamp(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 0, 1)) * 2 * Mathf.Rad2Deg;
+		}
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up) {
 			Vector3 f = forward.normalized;

@@ -73,7 +73,7 @@ namespace UnityEngine {
 
 	public class Camera : Behaviour {
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f);
-		public float fieldOfView = 60;
+		public float fieldOfView = 60, nearClipPlane = 0.3f;
 
 		/// <summary>The first enabled camera tagged MainCamera on an active object.</summary>
 		public static Camera main {
@@ -88,11 +88,11 @@ namespace UnityEngine {
 		}
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
-		/// <summary>A ray from the camera through the pixel.</summary>
+		/// <summary>A ray through the pixel, starting on the near plane.</summary>
 		public Ray ScreenPointToRay(Vector3 p) {
 			float h = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 			Vector3 local = new Vector3((p.x / Screen.width * 2 - 1) * h * aspect, (p.y / Screen.height * 2 - 1) * h, 1);
-			return new Ray(transform.position, transform.rotation * local);
+			return new Ray(transform.position + transform.rotation * local * nearClipPlane, transform.rotation * local);
 		}
 	}
 

@@ -171,6 +171,11 @@ namespace UnityEngine {
 				Engine.routines.Add(r);
 		}
 
+		/// <summary>Starts the iterator method of that name on this behaviour.</summary>
+		public void StartCoroutine(string methodName) {
+			StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+		}
+
 		/// <summary>Stops this behaviour's routines made by the iterator method of that name.</summary>
 		public void StopCoroutine(string methodName) {
 			Engine.routines.RemoveAll(r => r.owner == this && r.body.GetType().Name.StartsWith("<" + methodName + ">"));
