@@ -99,9 +99,8 @@ public class CamMove : MonoBehaviour {
 		else if (focusMoving) {
 			
 			float t = (Time.time - moveClock) / moveTime[index];
-			// Cosine ease peaks at 2/1.5, about 1.33, so t passes 1 before the move time ends; the
-			// step ends early and overshoots the end point.
-			t = (-Mathf.Cos(t * Mathf.PI) + 1) / 1.5f;
+			// Cosine ease from 0 to 1 over the move time, slow at both ends.
+			t = (-Mathf.Cos(Mathf.Clamp(t, 0, 1) * Mathf.PI) + 1) / 2;
 			
 			target = Vector3.Lerp(startPoint, endPoint[index], t);
 			transform.localPosition = Vector3.Lerp(camStartPoint, camEndPoint[index], t);

@@ -66,7 +66,7 @@ public class Climb : MonoBehaviour {
 			if (onHook) {
 				//touch input
 				if (!noSwipe) {
-					if (Input.touches[0].phase == TouchPhase.Moved) {
+					if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Moved) {
 						// Swipe speed in pixels per second, compared against climbLeapThreshold.
 						Vector2 movement = Input.touches[0].deltaPosition / Time.deltaTime;
 						print (movement.magnitude);
@@ -80,12 +80,12 @@ public class Climb : MonoBehaviour {
 							}
 						}
 					}
-					else if (Input.touches[0].phase == TouchPhase.Ended && swiping) {
+					else if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Ended && swiping) {
 						swiping = false;
 						swipeEnd = Input.touches[0].position;
 						CalculateLeapVec();
 					}
-					else if (Input.touches[0].phase == TouchPhase.Ended && !swiping) {
+					else if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Ended && !swiping) {
 						onHook = false;
 						nearHook.Use(false);
 						if(leftArm.armState == Arm.ArmState.grabbed || leftArm.armState == Arm.ArmState.grabbing) {
@@ -164,6 +164,7 @@ public class Climb : MonoBehaviour {
 	private void CalculateLeapVec() {
 		Vector3 end = new Vector3(swipeEnd.x, swipeEnd.y, 10);
 		Vector3 start = new Vector3(swipeStart.x, swipeStart.y, 10);
+		worldA = GetWallPoint(start);
 		worldB = GetWallPoint(end);
 		
 		Vector3 world;

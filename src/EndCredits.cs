@@ -128,7 +128,7 @@ public class EndCredits : MonoBehaviour {
 		float u = (Time.time - timer) / overlayFadeTime;
 		overlay.color = Color.Lerp(Color.clear, Color.black, u);
 		if (u >= 1)
-			overlayFading = true;
+			overlayFading = false;
 	}
 	private IEnumerator WaitToEndGame() {
 		yield return new WaitForSeconds(finalWaitTime);

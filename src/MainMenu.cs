@@ -52,8 +52,9 @@ public class MainMenu : MonoBehaviour
 		
 		CheckTextVisibility();
 		
-		// Button input is ignored while sliding, so a press cannot start another move mid-slide.
-		if(!moving)
+		// Button input is ignored while sliding or once a level is loading, so a press cannot start
+		// another move or load.
+		if(!moving && !inactive)
 		{
 			if(Input.GetMouseButtonDown(0))
 				CheckButtonDown();

@@ -34,8 +34,9 @@ public class PlaySoundOnTouch : MonoBehaviour
 		{
 			audio.volume = volume;
 			audio.Play();
+			StopCoroutine("WaitToStop");
 			if(stopTime > 0)
-				StartCoroutine(WaitToStop());
+				StartCoroutine("WaitToStop");
 		}
 	}
 	

@@ -24,7 +24,7 @@ public class RotateZone : MonoBehaviour
 			float r = (Time.time - rotateClock)/rotateTime;
 			// Each frame adds a share of the total angle in proportion to deltaTime/rotateTime;
 			// the final snap to targetAngle absorbs frame drift.
-			player.Rotate(transform.right * Vector3.Angle(startAngle, targetAngle) * (Time.deltaTime/rotateTime));
+			player.Rotate(transform.right * Quaternion.Angle(Quaternion.Euler(startAngle), Quaternion.Euler(targetAngle)) * (Time.deltaTime/rotateTime));
 			if(r >= 1)
 			{
 				active = false;

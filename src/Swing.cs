@@ -54,8 +54,8 @@ public class Swing : MonoBehaviour {
 		hingeJoint.spring = s;
 		hingeJoint.useLimits = true;
 		JointLimits l = hingeJoint.limits;
-		l.min = 0f;
-		l.max = -180f;
+		l.min = -180f;
+		l.max = 0f;
 		hingeJoint.limits = l;
 		hingeJoint.axis = Vector3.right;
 		

@@ -341,8 +341,8 @@ public class TouchInput : MonoBehaviour {
 					}
 				}
 			}
-			else if(touch.phase==TouchPhase.Ended){
-				// A lift clears only the leg that owns that finger id.
+			else if(touch.phase==TouchPhase.Ended || touch.phase==TouchPhase.Canceled){
+				// A lift or a cancel clears only the leg that owns that finger id.
 				if(touch.fingerId==leftLeg.touchIndex && leftLeg.down){
 					leftLeg.down = false;
 					leftLeg.touchIndex = -1;
@@ -365,7 +365,7 @@ public class TouchInput : MonoBehaviour {
 			bothDownCounter = 0.0f;
 		}
 		if(Input.GetButtonUp("LeftLeg")){
-			StartCoroutine(WaitToRaiseLeft());
+			StartCoroutine("WaitToRaiseLeft");
 			waitingForBothDown = false;
 		}
 		if(Input.GetButtonDown("RightLeg")){
@@ -377,7 +377,7 @@ public class TouchInput : MonoBehaviour {
 			bothDownCounter = 0.0f;
 		}
 		if(Input.GetButtonUp("RightLeg")){
-			StartCoroutine(WaitToRaiseRight());
+			StartCoroutine("WaitToRaiseRight");
 			waitingForBothDown = false;
 		}
 		if(Input.GetButtonDown("Interact")){
@@ -391,7 +391,7 @@ public class TouchInput : MonoBehaviour {
 	}
 	
 	void WaitForBothDown(){
-		if(waitingForBothDown){
+		if(waitingForBothDown && keyLeftDown && keyRightDown){
 			if(bothDownCounter>=0.15f){
 				bothDown = true;
 			}
@@ -470,7 +470,7 @@ public class TouchInput : MonoBehaviour {
 	void OnCollisionExit(Collision c){
 	
 		if(c.gameObject.tag=="Ground"){
-			StartCoroutine(WaitForLiftoff());
+			StartCoroutine("WaitForLiftoff");
 		}
 		if(c.gameObject.tag=="ShortWall"){
 			readyToVault = false;

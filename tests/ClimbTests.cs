@@ -50,6 +50,26 @@ public class ClimbTests : Scene {
 	}
 	
 	[Fact]
+	public void InSwipeModeAHookIsHeldWithNoFingerAndASwipeLeapsAgainstIt() {
+		Level("Climb");
+		Climber.noSwipe = false;
+		Climber.convertScreenSwipeToWorld = true;
+		Climber.climbLeapThreshold = 100;
+		RunToWall();
+		Engine.Run(0.3f);
+		Tap("Interact");
+		Engine.Run(0.3f);
+		Assert.Equal(Arm.ArmState.grabbed, Climber.rightArm.armState);
+		Engine.Touch(0, 200, 900);
+		Engine.Drag(0, 300, 900);
+		Engine.Drag(0, 500, 900);
+		Engine.Lift(0);
+		Engine.Run(0.1f);
+		Assert.Equal(-4, Body.velocity.x, 1);
+		Assert.Equal(Arm.ArmState.releasing, Climber.rightArm.armState);
+	}
+	
+	[Fact]
 	public void AUsedHookDoesNotLightUpAndLeavingItsZoneUnlightsIt() {
 		Level("Climb");
 		Hook.Use(true);
@@ -204,7 +224,8 @@ public class ClimbTests : Scene {
 		HingeJoint hinge = Player.GetComponent<HingeJoint>();
 		Assert.Equal(toPole.magnitude, hinge.anchor.y, 1);
 		Assert.Equal(1, hinge.spring.damper);
-		Assert.Equal(-180, hinge.limits.max);
+		Assert.Equal(-180, hinge.limits.min);
+		Assert.Equal(0, hinge.limits.max);
 		Assert.Equal(Vector3.right, hinge.axis);
 	}
 	

@@ -109,6 +109,17 @@ public class PlayerTests : Scene {
 	}
 	
 	[Fact]
+	public void OneLegKeyHeldAloneDoesNotJumpWhenLetGo() {
+		Level();
+		Engine.Press("LeftLeg");
+		Engine.Run(0.3f);
+		Engine.Release("LeftLeg");
+		Engine.Run(0.1f);
+		Assert.False(Input.bothDown);
+		Assert.Equal(TouchInput.MoveState.still, Input.state);
+	}
+	
+	[Fact]
 	public void TwoFingersJumpOnlyWithoutKeyboardControls() {
 		Level();
 		Engine.Touch(0, 100, 200);
@@ -149,7 +160,7 @@ public class PlayerTests : Scene {
 	public void CameraSequencesRunThroughTheirPointsAndHoldTheLast() {
 		Level();
 		Cam.Land();
-		Engine.Run(0.12f);
+		Engine.Run(0.15f);
 		Assert.Equal(-0.3f, Cam.focus.localPosition.y, 2);
 		Engine.Run(0.5f);
 		Assert.Equal(new Vector3(0, 0, 1), Cam.focus.localPosition);

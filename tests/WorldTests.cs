@@ -35,12 +35,15 @@ public class WorldTests : Scene {
 		RotateZone rotate = Zone<RotateZone>(2);
 		rotate.targetAngle = new Vector3(0, 90, 0);
 		rotate.rotateTime = 0.5f;
+		rotate.transform.eulerAngles = new Vector3(0, 0, 90);
 		SetRotationOnTouch set = Zone<SetRotationOnTouch>(4);
 		set.target = Scenes.Obj("Door", null, Vector3.zero).transform;
 		set.angle = new Vector3(0, 45, 0);
 		Tap("LeftLeg");
 		Until(() => Get<bool>(rotate, "active"));
-		Engine.Run(0.55f);
+		Engine.Run(0.25f);
+		Assert.InRange(Player.transform.eulerAngles.y, 40, 50);
+		Engine.Run(0.3f);
 		Assert.Equal(90, Player.transform.eulerAngles.y, 2);
 		Until(() => set.target.localEulerAngles.y > 0);
 		Assert.Equal(45, set.target.localEulerAngles.y, 2);
