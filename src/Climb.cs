@@ -244,7 +244,6 @@ public class Climb : MonoBehaviour {
 			// distance becomes the hit point pulled back by wallDistance along the facing. If the
 			// ray misses, the previous value stays.
 			if(Physics.Raycast(transform.position, transform.forward, out hit)) {
-				Vector3 normal = hit.normal;
 				distance = hit.point + -transform.forward * wallDistance;
 			}
 

@@ -7,9 +7,6 @@ public class Interact : MonoBehaviour {
 	}
 	
 	void Update () {
-		Vector3 vel = rigidbody.velocity;
-		Vector3 mePlaceholder = transform.forward * speed;
-		
 		if (Input.GetMouseButtonDown(0)) {
 			CheckRay(Input.mousePosition);
 		}

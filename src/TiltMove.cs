@@ -17,7 +17,6 @@ public class TiltMove : MonoBehaviour {
 		// space.
 		float vel = transform.InverseTransformDirection(rigidbody.velocity).z;
 		if(vel>baseline && GetComponent<TouchInput>().grounded){
-			Vector3 velocity = rigidbody.velocity;
 			Vector3 pos = transform.position;
 			float accelX = Input.acceleration.x;
 			// Tilt is clamped to plus or minus tiltLimit, so x maps onto middle plus or minus
