@@ -91,7 +91,7 @@ public class BuildBackground1 : MonoBehaviour {
 				x = Random.Range(StepVarianceMin.x,StepVarianceMax.x);
 				// Stepped axis spreads items evenly: range 0 to 10, 5 items, item 2 sits at 4 plus
 				// the step jitter.
-				x = (float) i / (float) amount * (positionRangeMax.x - positionRangeMin.x) + x + positionRangeMin.x;
+				x = (float) i / amount * (positionRangeMax.x - positionRangeMin.x) + x + positionRangeMin.x;
 			}
 			else {
 				x = Random.Range(positionRangeMin.x, positionRangeMax.x);
@@ -99,7 +99,7 @@ public class BuildBackground1 : MonoBehaviour {
 			float y;
 			if (yStep) {
 				y = Random.Range(StepVarianceMin.y,StepVarianceMax.y);
-				y = (float) i / (float) amount * (positionRangeMax.y - positionRangeMin.y) + y + positionRangeMin.y;
+				y = (float) i / amount * (positionRangeMax.y - positionRangeMin.y) + y + positionRangeMin.y;
 			}
 			else {
 				y = Random.Range(positionRangeMin.y, positionRangeMax.y);
@@ -107,7 +107,7 @@ public class BuildBackground1 : MonoBehaviour {
 			float z;
 			if (zStep) {
 				z = Random.Range(StepVarianceMin.z,StepVarianceMax.z);
-				z = (float) i / (float) amount * (positionRangeMax.z - positionRangeMin.z) + z + positionRangeMin.z;
+				z = (float) i / amount * (positionRangeMax.z - positionRangeMin.z) + z + positionRangeMin.z;
 			}
 			else {
 				z = Random.Range(positionRangeMin.z, positionRangeMax.z);

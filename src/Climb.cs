@@ -247,7 +247,7 @@ public class Climb : MonoBehaviour {
 				distance = hit.point + -transform.forward * wallDistance;
 			}
 
-			rigidbody.velocity = Vector3.up * 1 * wallRunForce;
+			rigidbody.velocity = Vector3.up * wallRunForce;
 		}
 		
 		Camera.main.GetComponent<CamMove>().StartClimb();

@@ -81,7 +81,7 @@ public class PlayerRespawn : MonoBehaviour
 		fadeState = FADEIN;
 		respawning = false;
 		// Zeroing velocity stops the player from keeping their old speed at the respawn point.
-		rigidbody.velocity = new Vector3(0,0,0);
+		rigidbody.velocity = Vector3.zero;
 		collider.enabled = true;
 		// The fade-in starts from the colour the fade-out reached.
 		overlayStartColor = screenOverlay.color;
